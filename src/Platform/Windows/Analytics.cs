@@ -8,6 +8,8 @@ using LansaVan.Utils;
 
 namespace LansaVan.Analytics.Platform.Windows
 {
+    using DTDAnalytics = LansaVan.Analytics.UnityWrapper.Windows.DTDAnalytics;
+
     /// <summary>
     /// Windows implementation of the platform analytics interface; every call forwards to the
     /// native library, converting wrapper types on the way in and out.
@@ -24,8 +26,6 @@ namespace LansaVan.Analytics.Platform.Windows
         }
         public DTDLogLevel LogLevel
         {
-            // Reading throws if the native level is Unknown, because the reverse conversion has no
-            // case for it even though setting Unknown is accepted.
             get { return NativeConverter.ConvertFromNative(DTDAnalytics.LogLevel); }
             set { DTDAnalytics.LogLevel = NativeConverter.ConvertToNative(value); }
         }

@@ -5,6 +5,8 @@ using LansaVan.Utils;
 
 namespace LansaVan.Analytics.Platform.Windows
 {
+    using DTDUserCard = LansaVan.Analytics.UnityWrapper.Windows.DTDUserCard;
+
     /// <summary>
     /// Windows user-profile implementation; setters forward directly, getters report through the
     /// main-thread dispatcher.

@@ -54,13 +54,12 @@ namespace LansaVan.Analytics.Platform.Windows.Utils
             return new ConfigListenerWrapper(configListener);
         }
 
-        /// <summary>
-        /// Has no Unknown case, so a native Unknown level throws instead of round-tripping.
-        /// </summary>
         public static DTDLogLevel ConvertFromNative(NativeLogLevel logLevel)
         {
             switch (logLevel)
             {
+                case NativeLogLevel.Unknown:
+                    return DTDLogLevel.Unknown;
                 case NativeLogLevel.No:
                     return DTDLogLevel.No;
                 case NativeLogLevel.Debug:
@@ -221,7 +220,7 @@ namespace LansaVan.Analytics.Platform.Windows.Utils
         public static DTDRemoteConfigValue ConvertFromNative(UnityWrapper.Windows.DTDRemoteConfigValue native)
         {
             var value = native.StringValue;
-            var type = native.Source;
+            var type = (DTDRemoteConfigSource)native.Source;
 
             return new DTDRemoteConfigValue(value, type);
         }

@@ -1,0 +1,11 @@
+namespace LansaVan.Analytics
+{
+    /// <summary>
+    /// How the player got the currency.
+    /// </summary>
+    public enum DTDAccrualType
+    {
+        Earned,
+        Bought
+    }
+}

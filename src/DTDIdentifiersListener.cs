@@ -1,0 +1,7 @@
+namespace LansaVan.Analytics
+{
+    /// <summary>
+    /// Receives the identifier that the SDK gives the user.
+    /// </summary>
+    public delegate void DTDIdentifiersListener(string lansavanId);
+}
