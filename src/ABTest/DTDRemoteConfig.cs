@@ -114,7 +114,7 @@ namespace LansaVan.Analytics.ABTest
         {
             // Runs on the calling thread, not dispatched; before platform setup completes this
             // returns without applying anything.
-            if (PlatformConfig == null) return;
+            if (PlatformConfig == null || CollectionProvider == null) return;
             PlatformConfig.ApplyConfig();
             localConfig = CollectionProvider.Collection();
         }
