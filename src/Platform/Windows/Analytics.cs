@@ -320,7 +320,7 @@ namespace LansaVan.Analytics.Platform.Windows
         {
             // The native log level is cast to its int value; the object argument from the native
             // handler is dropped.
-            DTDAnalytics.SetLogMessageEventHandler((logLevel, obj, str) => onDebugHandler?.Invoke((int)logLevel, str));
+            DTDAnalytics.SetLogMessageEventHandler((logLevel, obj, message) => onDebugHandler?.Invoke((int)logLevel, message));
         }
     }
 }

@@ -33,10 +33,10 @@ namespace LansaVan.Analytics.Platform.Windows
         /// </summary>
         public async void Get(string key, Action<object> onGet)
         {
-            var valueTask = await DTDUserCard.Get(key).ConfigureAwait(false);
+            var value = await DTDUserCard.Get(key).ConfigureAwait(false);
             AsyncOperationDispatcher.Instance().DispatchInMainThread(() =>
             {
-                onGet?.Invoke(valueTask);
+                onGet?.Invoke(value);
             });
         }
 
@@ -47,8 +47,8 @@ namespace LansaVan.Analytics.Platform.Windows
         /// </summary>
         public async void Get(string key, Action<long> onGet)
         {
-            var valueTask = await DTDUserCard.Get(key).ConfigureAwait(false);
-            if (valueTask is long longValue)
+            var value = await DTDUserCard.Get(key).ConfigureAwait(false);
+            if (value is long longValue)
             {
                 AsyncOperationDispatcher.Instance().DispatchInMainThread(() =>
                 {
@@ -59,8 +59,8 @@ namespace LansaVan.Analytics.Platform.Windows
 
         public async void Get(string key, Action<bool> onGet)
         {
-            var valueTask = await DTDUserCard.Get(key).ConfigureAwait(false);
-            if (valueTask is bool boolValue)
+            var value = await DTDUserCard.Get(key).ConfigureAwait(false);
+            if (value is bool boolValue)
             {
                 AsyncOperationDispatcher.Instance().DispatchInMainThread(() =>
                 {
@@ -71,8 +71,8 @@ namespace LansaVan.Analytics.Platform.Windows
 
         public async void Get(string key, Action<string> onGet)
         {
-            var valueTask = await DTDUserCard.Get(key).ConfigureAwait(false);
-            if (valueTask is string stringValue)
+            var value = await DTDUserCard.Get(key).ConfigureAwait(false);
+            if (value is string stringValue)
             {
                 AsyncOperationDispatcher.Instance().DispatchInMainThread(() =>
                 {
@@ -83,8 +83,8 @@ namespace LansaVan.Analytics.Platform.Windows
 
         public async void Get(string key, Action<int> onGet)
         {
-            var valueTask = await DTDUserCard.Get(key).ConfigureAwait(false);
-            if (valueTask is int intValue)
+            var value = await DTDUserCard.Get(key).ConfigureAwait(false);
+            if (value is int intValue)
             {
                 AsyncOperationDispatcher.Instance().DispatchInMainThread(() =>
                 {
