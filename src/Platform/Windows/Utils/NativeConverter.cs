@@ -11,7 +11,7 @@ using NativeDTDFinishProgressionEventParameters = LansaVan.Analytics.UnityWrappe
 using NativeDTDSocialNetwork = LansaVan.Analytics.UnityWrapper.Windows.DTDSocialNetwork;
 using NativeDTDReferralProperty = LansaVan.Analytics.UnityWrapper.Windows.DTDReferralProperty;
 using NativeDTDCustomEventParameters = LansaVan.Analytics.UnityWrapper.Windows.DTDCustomEventParameters;
-using NativeAccrulaType = LansaVan.Analytics.UnityWrapper.Windows.DTDAccrualType;
+using NativeAccrualType = LansaVan.Analytics.UnityWrapper.Windows.DTDAccrualType;
 
 namespace LansaVan.Analytics.Platform.Windows.Utils
 {
@@ -117,14 +117,14 @@ namespace LansaVan.Analytics.Platform.Windows.Utils
             return nativeParam;
         }
 
-        public static NativeAccrulaType ConvertToNative(DTDAccrualType accrualType)
+        public static NativeAccrualType ConvertToNative(DTDAccrualType accrualType)
         {
             switch (accrualType)
             {
                 case DTDAccrualType.Earned:
-                    return NativeAccrulaType.Earned;
+                    return NativeAccrualType.Earned;
                 case DTDAccrualType.Bought:
-                    return NativeAccrulaType.Bought;
+                    return NativeAccrualType.Bought;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(accrualType), accrualType, null);
             }
@@ -219,10 +219,7 @@ namespace LansaVan.Analytics.Platform.Windows.Utils
 
         public static DTDRemoteConfigValue ConvertFromNative(UnityWrapper.Windows.DTDRemoteConfigValue native)
         {
-            var value = native.StringValue;
-            var type = (DTDRemoteConfigSource)native.Source;
-
-            return new DTDRemoteConfigValue(value, type);
+            return new DTDRemoteConfigValue(native.StringValue, (DTDRemoteConfigSource)native.Source);
         }
     }
 }
