@@ -3,7 +3,6 @@ using LansaVan.Analytics.Internal.Restrictions;
 using LansaVan.UserCard.Internal.Core;
 using LansaVan.Utils;
 using LansaVan.Utils.Logger;
-using ValidationRules = LansaVan.Analytics.Internal.Restrictions.ValidationRules;
 
 namespace LansaVan.Analytics
 {

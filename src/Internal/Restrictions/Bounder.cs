@@ -23,10 +23,10 @@ namespace LansaVan.Analytics.Internal.Restrictions
             if (value.Length > max)
             {
                 DTDUnityLogger.Warning(ValidationLogs.StringWasTruncatedTo(method, argument, value, max));
-                var si =  new StringInfo(value);
+                var stringInfo = new StringInfo(value);
                 // Cutting by text elements keeps surrogate pairs and combining sequences whole.
                 // For example, with max 3, "a😀bc" becomes "a😀b".
-                return si.LengthInTextElements > max ? si.SubstringByTextElements(0, max) : value;
+                return stringInfo.LengthInTextElements > max ? stringInfo.SubstringByTextElements(0, max) : value;
             }
 
             return value;
@@ -46,8 +46,7 @@ namespace LansaVan.Analytics.Internal.Restrictions
 
             // Removes every control character in the Unicode Cc category, including '\0', tab and
             // newline. For example, "ab\n\tc" becomes "abc".
-            var newValue = Regex.Replace(value, @"\p{Cc}+", string.Empty);
-            return newValue ;
+            return Regex.Replace(value, @"\p{Cc}+", string.Empty);
         }
     }
 }
